@@ -1,0 +1,76 @@
+using AccredGenerator.helpers;
+using AccredGenerator.model;
+using AccredGenerator.service;
+using ApplicationUpdater;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace AccredGenerator
+{
+    public partial class AccredGenerator : BaseForm
+    {
+        /// <summary>
+        /// Fills TotalSales and LastSeries on every entry of dailydatalist with one
+        /// "POS&lt;terminal&gt;: value" line per device in deviceslist, joined by newlines.
+        /// </summary>
+        private void GetAPIData()
+        {
+            // With no connection every entry keeps its previous text; nothing is set to FETCHING.
+            if (!global::AccredGenerator.helpers.Logger.CheckForInternetConnection()) return;
+            List<string> totalsaleslist = new List<string>();
+            List<string> lastserieslist = new List<string>();
+            foreach (global::AccredGenerator.model.dailydata i in dailydatalist)
+            {
+                // Lists are recreated per day so one day's lines never carry into the next.
+                totalsaleslist = new List<string>();
+                lastserieslist = new List<string>();
+                foreach (global::AccredGenerator.model.devices j in global::AccredGenerator.model.globalvariables.deviceslist)
+                {
+                    // getData runs before the try, so an exception it throws is not caught here.
+                    var ii = getData(i.Date, j, false);
+                    try
+                    {
+                        switch (global::AccredGenerator.model.globalvariables.MallKey)
+                        {
+                            case global::AccredGenerator.model.MallKeyword.RLC:
+                            case global::AccredGenerator.model.MallKeyword.AYALALAND:
+                            case global::AccredGenerator.model.MallKeyword.MEGAWORLD:
+                            case global::AccredGenerator.model.MallKeyword.SHANGRILA:
+                                // Daily sales is the grand-total difference, e.g. NEWGT 15250.50
+                                // minus OLDGT 12000.00 gives "3,250.50"; N2 follows the current
+                                // culture.
+                                totalsaleslist.Add("POS" + j.TerminalNo + ": " + (Convert.ToDecimal(ii["data"]["NEWGT"])-Convert.ToDecimal(ii["data"]["OLDGT"])).ToString("N2"));
+                                lastserieslist.Add("POS" + j.TerminalNo + ": " + Convert.ToString(ii["data"]["ENDOR"]));
+                                break;
+
+                            case global::AccredGenerator.model.MallKeyword.FILINVEST:
+                            case global::AccredGenerator.model.MallKeyword.SM:
+                                // Same difference using this mall group's field names.
+                                totalsaleslist.Add("POS" + j.TerminalNo + ": " + (Convert.ToDecimal(ii["data"]["new_grand_total"])-Convert.ToDecimal(ii["data"]["old_grand_total"])).ToString("N2"));
+                                lastserieslist.Add("POS" + j.TerminalNo + ": " + Convert.ToString(ii["data"]["ending_invoice_no"]));
+                                break;
+
+                            // Mall keys with no mapping show FETCHING for every terminal.
+                            default:
+                                totalsaleslist.Add("POS" + j.TerminalNo + ": FETCHING");
+                                lastserieslist.Add("POS" + j.TerminalNo + ": FETCHING");
+                                break;
+                        }
+                    }
+                    catch
+                    {
+                        // Any missing field or non-numeric value falls back to FETCHING for that
+                        // terminal only; other terminals are unaffected.
+                        totalsaleslist.Add("POS" + j.TerminalNo + ": FETCHING");
+                        lastserieslist.Add("POS" + j.TerminalNo + ": FETCHING");
+                    }
+                }
+                i.TotalSales = string.Join(Environment.NewLine, totalsaleslist);
+                i.LastSeries = string.Join(Environment.NewLine, lastserieslist);
+            }
+        }
+    }
+}
