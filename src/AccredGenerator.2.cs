@@ -273,6 +273,7 @@ namespace AccredGenerator
         
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
+            AutoGeneratePreviousDays();
             // Malls other than SM generate once per day and stop after LastDateGenerated reaches
             // today; SM regenerates on every timer run.
             if (globalvariables.MallKey != MallKeyword.SM)

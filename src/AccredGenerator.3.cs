@@ -1,8 +1,8 @@
 using AccredGenerator.helpers;
 using AccredGenerator.model;
-using AccredGenerator.service;
 using ApplicationUpdater;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +30,7 @@ namespace AccredGenerator
                 foreach (global::AccredGenerator.model.devices j in global::AccredGenerator.model.globalvariables.deviceslist)
                 {
                     // getData runs before the try, so an exception it throws is not caught here.
-                    var ii = getData(i.Date, j, false);
+                    var ii = (JObject)getData(i.Date, j, false);
                     try
                     {
                         switch (global::AccredGenerator.model.globalvariables.MallKey)

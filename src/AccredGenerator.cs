@@ -1,5 +1,4 @@
 using AccredGenerator.entities;
-using AccredGenerator.exceptions;
 using AccredGenerator.helpers;
 using AccredGenerator.model;
 using Newtonsoft.Json;
@@ -135,7 +134,7 @@ namespace AccredGenerator
         /// day. The manual flag decides whether the user sees messages; type is passed through to
         /// GenerateTextFile.
         /// </summary>
-        private void GenerateDateRange(DateTime DateTimeFrom, DateTime DateTimeTo, bool manual, int type)
+        private void GenerateDateRange(DateTime DateTimeFrom, DateTime DateTimeTo, bool manual = false, int type = 0)
         {
             // Without a connection nothing is generated or logged and the ini marker is left
             // alone. Only a manual run tells the user why.

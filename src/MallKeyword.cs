@@ -1,4 +1,4 @@
-namespace AccredGenerator
+namespace AccredGenerator.model
 
 {
     /// <summary>

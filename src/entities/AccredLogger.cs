@@ -28,7 +28,7 @@ namespace AccredGenerator.entities
         /// </summary>
         private AccredLogger() : base(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\" +
             System.Windows.Forms.Application.ProductName + @"\",
-            AccredGenerator.model.globalvariables.MallKey + "_" + AccredGenerator.model.globalvariables.MallCode + "_")
+            global::AccredGenerator.model.globalvariables.MallKey + "_" + global::AccredGenerator.model.globalvariables.MallCode + "_")
         {
             AppendDateToFileName = true;
             ShowDateTime = true;

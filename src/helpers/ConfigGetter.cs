@@ -1,5 +1,4 @@
 using AccredGenerator.model;
-using AccredGenerator.services;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
