@@ -181,7 +181,9 @@ namespace AccredGenerator.Tests
         /// </summary>
         public static string LogText()
         {
-            string prefix = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\" + Application.ProductName + @"\";
+            // Application.ProductName, read from the program's own assembly as the logger reads it.
+            string product = typeof(AccredGenerator).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
+            string prefix = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\" + product + @"\";
             string folder = Path.GetDirectoryName(prefix + "x");
             string name = Path.GetFileName(prefix);
             return string.Concat(Directory.GetFiles(folder).Where(x => Path.GetFileName(x).StartsWith(name) && x.EndsWith(DateTime.Now.ToString("yyyyMMdd") + ".txt")).Select(File.ReadAllText));

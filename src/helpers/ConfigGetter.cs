@@ -55,7 +55,7 @@ namespace AccredGenerator.helpers
 
 
                 #region Optional Config
-                try { globalvariables.ContractNo = alltxtconfigdict["contractnumber"]; } catch { globalvariables.ContractNo = "123456789"; AddMissingSettings("ContractNo", globalvariables.ContractNo); }
+                try { globalvariables.ContractNo = alltxtconfigdict["contractnumber"]; } catch { globalvariables.ContractNo = "123456789"; AddMissingSettings("ContractNumber", globalvariables.ContractNo); }
                 try { globalvariables.MallCode = alltxtconfigdict["mallcode"]; } catch { globalvariables.MallCode = "11"; AddMissingSettings("MallCode", globalvariables.MallCode); }
                 try { globalvariables.ClassCode = alltxtconfigdict["classcode"]; } catch { globalvariables.ClassCode = "11"; AddMissingSettings("ClassCode", globalvariables.ClassCode); }
                 try { globalvariables.OutletNumber = alltxtconfigdict["outletnumber"]; } catch { globalvariables.OutletNumber = "01"; AddMissingSettings("OutletNumber", globalvariables.OutletNumber); }
