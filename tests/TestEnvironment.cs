@@ -3,6 +3,7 @@ using AccredGenerator.model;
 using Newtonsoft.Json.Linq;
 using SalesIntegration;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -119,12 +120,13 @@ namespace AccredGenerator.Tests
         }
 
         /// <summary>
-        /// Runs the action on a thread of its own, as the program's UI thread.
+        /// Runs the action on the one thread that is the program's UI thread in all tests, as
+        /// WinForms under Mono marshals to the first thread that used it.
         /// </summary>
         public static void OnUiThread(Action action)
         {
             Exception error = null;
-            Thread thread = new Thread(() =>
+            UiActions.Add(() =>
             {
                 try
                 {
@@ -134,12 +136,37 @@ namespace AccredGenerator.Tests
                 {
                     error = ex;
                 }
+                // A test's answers end with it.
+                Answerers.ForEach(x => x.Dispose());
+                Answerers.Clear();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            UiActions.Add(null);
+            UiDone.WaitOne();
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private static readonly BlockingCollection<Action> UiActions = StartUiThread();
+        private static readonly AutoResetEvent UiDone = new AutoResetEvent(false);
+        private static readonly List<System.Windows.Forms.Timer> Answerers = new List<System.Windows.Forms.Timer>();
+
+        private static BlockingCollection<Action> StartUiThread()
+        {
+            BlockingCollection<Action> actions = new BlockingCollection<Action>();
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action action in actions.GetConsumingEnumerable())
+                {
+                    if (action == null)
+                        UiDone.Set();
+                    else
+                        action();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return actions;
         }
 
         /// <summary>
@@ -163,6 +190,7 @@ namespace AccredGenerator.Tests
                 }
             };
             timer.Start();
+            Answerers.Add(timer);
             return answered;
         }
 
