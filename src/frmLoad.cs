@@ -28,7 +28,7 @@ namespace AccredGenerator
             lblMessage.Text = message;
             Controls.Add(lblMessage);
             Text = title;
-            ClientSize = new Size(360, 90);
+            ClientSize = new Size(420, 90);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             ControlBox = false;
             StartPosition = FormStartPosition.CenterScreen;
