@@ -385,6 +385,14 @@ namespace AccredGenerator
         #region Local Function
 
         /// <summary>
+        /// The folder of a day's files, where GenerateTextFile writes them.
+        /// </summary>
+        private static string GetAccessPath(DateTime date)
+        {
+            return globalvariables.MallKey != MallKeyword.SM && globalvariables.MallKey != MallKeyword.FILINVEST ? globalvariables.LocalDrivePath + date.Year.ToString() : globalvariables.LocalDrivePath;
+        }
+
+        /// <summary>
         /// Check if has all the data required files in the EOD Directory on date range select.
         /// </summary>
         /// <returns>Returns the send status of the day and the write time of the first file found</returns>
@@ -396,7 +404,7 @@ namespace AccredGenerator
             // SM and FILINVEST read files straight from LocalDrivePath; every other mall looks in
             // a subfolder named by the year, e.g. "...2024" appended directly to the path with no
             // separator added here.
-            string accessPath = globalvariables.MallKey != MallKeyword.SM && globalvariables.MallKey != MallKeyword.FILINVEST ? globalvariables.LocalDrivePath + date.Year.ToString() : globalvariables.LocalDrivePath;
+            string accessPath = GetAccessPath(date);
 
             KeyValuePair<Status, string> status = new KeyValuePair<Status, string>();
 

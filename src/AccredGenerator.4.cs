@@ -38,7 +38,7 @@ namespace AccredGenerator
                     hourlylist.Add(hourlydata);
                 }
 
-                string path = (globalvariables.MallKey != MallKeyword.SM && globalvariables.MallKey != MallKeyword.FILINVEST ? globalvariables.LocalDrivePath + date.Year.ToString() : globalvariables.LocalDrivePath) + "/";
+                string path = GetAccessPath(date) + "/";
                 Directory.CreateDirectory(path);
                 // The name and the content of each text file of the day.
                 Dictionary<string, string> files = new Dictionary<string, string>();
