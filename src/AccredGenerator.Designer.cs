@@ -11,6 +11,7 @@ namespace AccredGenerator
             if (disposing && (components != null))
             {
                 components.Dispose();
+                notifyIcon1.Dispose();
             }
             base.Dispose(disposing);
         }

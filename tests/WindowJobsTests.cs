@@ -22,7 +22,7 @@ namespace AccredGenerator.Tests
         public void StartsBehindTheUpdateCheckAndExitsFromTheTrayOnlyWithPermission()
         {
             TestEnvironment.LoadSettings(MallKeyword.SHANGRILA, DateTime.Today, "StartupUpdate=1");
-            bool hiddenAfterCancel = false;
+            bool hiddenAfterCancel = false, trayIconDisposed = false;
             System.Collections.Generic.List<string> answered = null;
             TestEnvironment.OnUiThread(() =>
             {
@@ -49,6 +49,8 @@ namespace AccredGenerator.Tests
                             break;
                         case 2:
                             user.Stop();
+                            // Left to its finalizer, the tray icon keeps the process from ending.
+                            TestEnvironment.Field<NotifyIcon>(main, "notifyIcon1").Disposed += (s, a) => trayIconDisposed = true;
                             exit.PerformClick();
                             break;
                     }
@@ -60,6 +62,7 @@ namespace AccredGenerator.Tests
 
             Assert.Equal(new[] { "PermissionForm: Permission", "PermissionForm: Permission" }, answered);
             Assert.True(hiddenAfterCancel);
+            Assert.True(trayIconDisposed);
             Assert.Contains("[" + Process.GetCurrentProcess().Id + "] [STATUS] Exit", TestEnvironment.LogText());
         }
 
