@@ -136,9 +136,10 @@ namespace AccredGenerator
                     // data channel.
                     request.UsePassive = false;
                     request.ContentLength = fileContents.Length;
-                    System.IO.Stream requestStream = request.GetRequestStream();
-                    requestStream.Write(fileContents, 0, fileContents.Length);
-                    requestStream.Close();
+                    using (System.IO.Stream requestStream = request.GetRequestStream())
+                    {
+                        requestStream.Write(fileContents, 0, fileContents.Length);
+                    }
                     request.GetResponse();
                     FtpWebResponse response = (FtpWebResponse)request.GetResponse();
                     response.Close();
@@ -148,9 +149,11 @@ namespace AccredGenerator
             }
             catch (WebException we)
             {
+                throw;
             }
             catch (Exception e)
             {
+                throw;
             }
 
         }
@@ -200,14 +203,18 @@ namespace AccredGenerator
                 // stays only in TEMP and EOD Reports.
                 if (ret != 0)
                 {
-                    WindowsIdentity newId = new WindowsIdentity(tokenHandle);
-                    WindowsImpersonationContext impersonatedUser = newId.Impersonate();
-
-                    File.Copy(tempfilenamepath, destination, true);
+                    using (WindowsIdentity newId = new WindowsIdentity(tokenHandle))
+                    using (WindowsImpersonationContext impersonatedUser = newId.Impersonate())
+                    {
+                        // The identity holds its own copy of the token.
+                        CloseHandle(tokenHandle);
+                        File.Copy(tempfilenamepath, destination, true);
+                    }
                 }
             }
             catch (Exception e)
             {
+                throw;
             }
 
         }
@@ -468,9 +475,9 @@ namespace AccredGenerator
                 filestateperterminal.Add(keyValuePair.Key, false);
             }
 
-            // With an empty filenames set, such as RLC or FILINVEST with no devices, All returns
-            // true and the code takes this branch while info is still null.
-            if (filestateperterminal.All(x => x.Value))
+            // With an empty filenames set, such as RLC or FILINVEST with no devices, no file was
+            // found, so the day is Unsent.
+            if (info != null && filestateperterminal.All(x => x.Value))
             {
                 // info holds the first file found in key order, so the shown time is that file's
                 // last write, not the newest one.
@@ -487,8 +494,9 @@ namespace AccredGenerator
             }
 
 
-            // Every call appends to fileDataList, so a refresh on each timer tick adds one entry
+            // Each call replaces the day's entry, so a refresh on each timer tick keeps one entry
             // per day that has any file.
+            fileDataList.RemoveAll(x => x.Date == date);
             if (info != null)
             {
                 fileDataList.Add(new filedata()

@@ -22,6 +22,8 @@ namespace AccredGenerator
         public bool CloseFlag { get; private set; }
         [DllImport("advapi32.DLL", SetLastError = true)]
         private static extern int LogonUser(string lpszUsername, string lpszDomain, string lpszPassword, int dwLogonType, int dwLogonProvider, ref IntPtr phToken);
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr hObject);
         private bool _ConnectionStatus = false;
         private BindingList<dailydata> dailydatalist = new BindingList<dailydata>();
         private List<dailydata> ungenerateddatalist = new List<dailydata>();
@@ -109,10 +111,8 @@ namespace AccredGenerator
                 var temp = File.ReadAllLines(globalvariables.LocalDrivePath + "/" + "ini.txt")
                 .Select(l => l.Split(new[] { '=' }, 2))
                 .ToDictionary(s => s[0].ToLower().Trim(), s => s[1].Trim());
-                d = new DateTime();
-                // If the value does not parse, d stays DateTime.MinValue, so the catch-up range
-                // would reach back to year 1.
-                DateTime.TryParse(temp["lastdategenerated"], out d);
+                // A value that does not parse throws and lands in the catch below.
+                d = DateTime.Parse(temp["lastdategenerated"]);
                 globalvariables.LastDateGenerated = d;
                 // Catch-up runs only when the stored date is before yesterday. Example: stored
                 // 2nd, today 5th gives a range from the 2nd to the 4th. The stored day itself is
@@ -171,13 +171,13 @@ namespace AccredGenerator
                 AccredLogger.Instance.Write(txtresult);
             }
             toolStripStatusLabel2.Text = "Last Run: " + DateTime.Now.ToShortTimeString();
-            // The ini file is rewritten only when the range starts after the stored date, so a
-            // manual run over older days never moves the marker backwards. The value written is
-            // DateTimeFrom, not DateTimeTo, and it is written whether or not the days in the range
-            // succeeded.
-            if (DateTimeFrom.Date > globalvariables.LastDateGenerated.Date)
+            // The ini file is rewritten only when the range ends after the last generated date, so
+            // a run over older days never moves the marker backwards. The value written is
+            // DateTimeTo, and it is written whether or not the days in the range succeeded.
+            if (DateTimeTo.Date > globalvariables.LastDateGenerated.Date)
             {
-                MessageHelper.WriteAllLinesBetter(globalvariables.LocalDrivePath + "ini.txt", new[] { "lastdategenerated=" + DateTimeFrom.ToString("yyyy-MM-dd") });
+                MessageHelper.WriteAllLinesBetter(globalvariables.LocalDrivePath + "/" + "ini.txt", new[] { "lastdategenerated=" + DateTimeTo.ToString("yyyy-MM-dd") });
+                globalvariables.LastDateGenerated = DateTimeTo;
             }
             // Automatic runs only log their results; the result dialog is shown for manual runs.
             if (manual)

@@ -26,7 +26,7 @@ namespace AccredGenerator
         private void DisplayAppDetails()
         {
             // Product name and version go on separate lines of the centered label.
-            lblAppDetails.Text = Application.ProductName + "\n\r" + Application.ProductVersion;
+            lblAppDetails.Text = Application.ProductName + "\r\n" + Application.ProductVersion;
         }
 
         private void button1_Click(object sender, EventArgs e)

@@ -2,6 +2,7 @@ using AccredGenerator.helpers;
 using AccredGenerator.model;
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace AccredGenerator.Tests
@@ -23,6 +24,26 @@ namespace AccredGenerator.Tests
             Assert.Equal(new[] { "POS-1", "POS-2" }, globalvariables.deviceslist.ConvertAll(x => x.DeviceID));
             Assert.Equal("TOKEN-2", globalvariables.deviceslist[1].Token);
             Assert.True(File.Exists(folder + "iniuser.txt"));
+        }
+
+        [Fact]
+        public void BlankLinesAndBadNumbersLoadAndOnlyAbsentSettingsAreWrittenBack()
+        {
+            string folder = TestEnvironment.LoadSettings(MallKeyword.SM, DateTime.Today);
+            File.WriteAllLines(globalvariables.settingspath, File.ReadAllLines(globalvariables.settingspath).Where(x => !x.StartsWith("ContractNumber=")).Select(x => x == "PrintReceiptBuffer=0" ? "PrintReceiptBuffer=abc" : x).Concat(new[] { "" }));
+            string temp = globalvariables.settingspathtemp;
+            // A folder that doesn't exist: the write-back fails before it restarts the program.
+            globalvariables.settingspathtemp = folder + "none/config.txt";
+            try
+            {
+                Assert.True(ConfigGetter.GetConfigDetails());
+                Assert.Equal(new[] { "ContractNumber" }, ConfigGetter.missingsettings.Keys);
+            }
+            finally
+            {
+                globalvariables.settingspathtemp = temp;
+                ConfigGetter.missingsettings.Clear();
+            }
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace AccredGenerator.Tests
@@ -78,6 +79,7 @@ namespace AccredGenerator.Tests
                 using (AccredGenerator form = new AccredGenerator())
                 {
                     Assert.Equal(Status.Sent, form.IsCompleteFilesOfTheDay(Yesterday).Key);
+                    Assert.Contains("DISC5,DISCOUNT 5, 0.00\nDISC6,DISCOUNT 6, 0.00", File.ReadAllText(folder + Yesterday.Year + "/DABCD001." + Extension(Yesterday)));
                     File.Delete(folder + Yesterday.Year + "/HABCD001." + Extension(Yesterday));
                     Assert.Equal(Status.InComplete, form.IsCompleteFilesOfTheDay(Yesterday).Key);
                     Directory.GetFiles(folder + Yesterday.Year, "*." + Extension(Yesterday)).ToList().ForEach(File.Delete);
@@ -117,22 +119,34 @@ namespace AccredGenerator.Tests
         [Fact]
         public void TimedRunCatchesUpMissedDaysThenWaitsForTomorrow()
         {
-            string folder = TestEnvironment.LoadSettings(MallKeyword.RLC, DateTime.Today);
+            string folder = TestEnvironment.LoadSettings(MallKeyword.RLC, DateTime.Today.AddDays(-2));
+            // A drive path without its trailing separator: the year folders sit beside it, ini.txt in it.
+            globalvariables.LocalDrivePath = folder.TrimEnd('/');
+            string years = globalvariables.LocalDrivePath + DateTime.Today.Year;
+            globalvariables.LastDateGenerated = DateTime.MinValue;
             TestEnvironment.OnUiThread(() =>
             {
                 using (AccredGenerator form = new AccredGenerator())
                 {
+                    // The unsent days generated at start, newest first, leave the marker at today.
+                    Assert.Equal("lastdategenerated=" + DateTime.Today.ToString("yyyy-MM-dd"), File.ReadAllText(folder + "ini.txt"));
                     File.WriteAllText(folder + "ini.txt", "lastdategenerated=" + DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd"));
-                    Directory.Delete(folder + DateTime.Today.Year, true);
+                    Directory.Delete(years, true);
 
                     TestEnvironment.Call(form, "backgroundWorker1_DoWork", null, null);
 
                     Assert.All(Enumerable.Range(0, 4), x => Assert.Equal(Status.Sent, form.IsCompleteFilesOfTheDay(DateTime.Today.AddDays(-x)).Key));
                     Assert.Equal("lastdategenerated=" + DateTime.Today.ToString("yyyy-MM-dd"), File.ReadAllText(folder + "ini.txt"));
 
-                    Directory.Delete(folder + DateTime.Today.Year, true);
+                    Directory.Delete(years, true);
                     TestEnvironment.Call(form, "backgroundWorker1_DoWork", null, null);
-                    Assert.False(Directory.Exists(folder + DateTime.Today.Year));
+                    Assert.False(Directory.Exists(years));
+
+                    // A date that doesn't parse counts as yesterday's: today alone is generated.
+                    File.WriteAllText(folder + "ini.txt", "lastdategenerated=");
+                    Assert.True(Task.Run(() => TestEnvironment.Call(form, "backgroundWorker1_DoWork", null, null)).Wait(30000));
+                    Assert.Equal(Status.Sent, form.IsCompleteFilesOfTheDay(DateTime.Today).Key);
+                    Assert.Equal(Status.Unsent, form.IsCompleteFilesOfTheDay(DateTime.Today.AddDays(-1)).Key);
                 }
             });
         }
@@ -160,6 +174,23 @@ namespace AccredGenerator.Tests
                 {
                     ftp.Kill();
                 }
+            }
+        }
+
+        [Fact]
+        public void UndeliveredFilesFailTheDay()
+        {
+            foreach (string delivery in new[] { "FTPAddress=127.0.0.1:" + TestEnvironment.FreePort(), "NetworkAddress=" + TestEnvironment.WorkFolder + "/noshare" })
+            {
+                TestEnvironment.LoadSettings(MallKeyword.SM, DateTime.Today, delivery);
+                TestEnvironment.OnUiThread(() =>
+                {
+                    using (AccredGenerator form = new AccredGenerator())
+                    {
+                        // The day's text file stands, its flag file doesn't.
+                        Assert.Equal(Status.InComplete, form.IsCompleteFilesOfTheDay(DateTime.Today).Key);
+                    }
+                });
             }
         }
 

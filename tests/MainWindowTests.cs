@@ -28,5 +28,19 @@ namespace AccredGenerator.Tests
                 }
             });
         }
+
+        [Fact]
+        public void DaysOfAMallWithoutDevicesListAsUnsent()
+        {
+            TestEnvironment.LoadSettings(MallKeyword.RLC, DateTime.Today.AddDays(-1));
+            globalvariables.deviceslist.Clear();
+            TestEnvironment.OnUiThread(() =>
+            {
+                using (AccredGenerator form = new AccredGenerator())
+                {
+                    Assert.All(TestEnvironment.Field<BindingList<dailydata>>(form, "dailydatalist"), x => Assert.Equal(Status.Unsent, x.Status.Key));
+                }
+            });
+        }
     }
 }

@@ -88,6 +88,7 @@ namespace AccredGenerator.Tests
                     Assert.Equal("ONLINE", status.Text);
                     Assert.Equal("POS1: 1,000.25" + Environment.NewLine + "POS2: 2,000.50", today.TotalSales);
                     Assert.Equal(Color.LawnGreen, TestEnvironment.Field<DataGridView>(form, "dgvMainDisplay").Rows[0].DefaultCellStyle.BackColor);
+                    Assert.Single(TestEnvironment.Field<System.Collections.Generic.List<filedata>>(form, "fileDataList"));
                 }
             });
         }
@@ -110,7 +111,7 @@ namespace AccredGenerator.Tests
                 }
             });
 
-            Assert.Equal("AccredGenerator\n\r1.0.0", details);
+            Assert.Equal("AccredGenerator\r\n1.0.0", details);
         }
 
         [Fact]

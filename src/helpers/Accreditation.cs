@@ -278,7 +278,7 @@ namespace AccredGenerator.helpers
                     listvalues.Add("DISC3,DISCOUNT 3, " + 0.ToString("N2"));
                     listvalues.Add("DISC4,DISCOUNT 4, " + 0.ToString("N2"));
                     listvalues.Add("DISC5,DISCOUNT 5, " + 0.ToString("N2"));
-                    listvalues.Add("DISC6DISCOUNT 6, " + 0.ToString("N2"));
+                    listvalues.Add("DISC6,DISCOUNT 6, " + 0.ToString("N2"));
                 break;
             }
             

@@ -25,12 +25,12 @@ namespace AccredGenerator.helpers
             try
             {
                 // Keys are lower-cased and trimmed, and values are trimmed. A line without '=' (a
-                // blank line too) or a key that repeats in any letter case makes the dictionary
-                // build throw, and the outer catch returns false.
+                // blank line too) is skipped; a key that repeats in any letter case makes the
+                // dictionary build throw, and the outer catch returns false.
                 string[] txtconfig = System.IO.File.ReadAllLines(globalvariables.settingspath);
 
                 // Create a dictionary for the settings for easy handling
-                Dictionary<string, string> alltxtconfigdict = txtconfig.Select(l => l.Split(new[] { '=' }, 2)).ToDictionary(s => s[0].ToLower().Trim(), s => s[1].Trim());
+                Dictionary<string, string> alltxtconfigdict = txtconfig.Where(l => l.Contains("=")).Select(l => l.Split(new[] { '=' }, 2)).ToDictionary(s => s[0].ToLower().Trim(), s => s[1].Trim());
 
                 MallKeyword mallkeyword = MallKeyword.NONE;
                 int interval = 30;
@@ -116,12 +116,12 @@ namespace AccredGenerator.helpers
                 try { globalvariables.NetworkUserName = alltxtconfigdict["networkusername"]; } catch { globalvariables.NetworkUserName = ""; AddMissingSettings("NetworkUserName", globalvariables.NetworkUserName); }
                 try { globalvariables.NetworkPassword = alltxtconfigdict["networkpassword"]; } catch { globalvariables.NetworkPassword = ""; AddMissingSettings("NetworkPassword", globalvariables.NetworkPassword); }
                 try { globalvariables.PrintReceiptFormat = alltxtconfigdict["printreceiptformat"]; } catch { globalvariables.PrintReceiptFormat = ""; AddMissingSettings("PrintReceiptFormat", globalvariables.PrintReceiptFormat); }
-                // A present but non-numeric value also throws here and is recorded as missing, the
-                // same as an absent key.
-                try { globalvariables.PrintReceiptBuffer = Convert.ToInt32(alltxtconfigdict["printreceiptbuffer"]); } catch { globalvariables.PrintReceiptBuffer = 0; AddMissingSettings("PrintReceiptBuffer", globalvariables.PrintReceiptBuffer); }
-                try { globalvariables.PrintReceiptActual = Convert.ToInt32(alltxtconfigdict["printreceiptactual"]); } catch { globalvariables.PrintReceiptActual = 0; AddMissingSettings("PrintReceiptActual", globalvariables.PrintReceiptActual); }
-                try { globalvariables.PrintReceiptLimit = Convert.ToInt32(alltxtconfigdict["printreceiptlimit"]); } catch { globalvariables.PrintReceiptLimit = 0; AddMissingSettings("PrintReceiptLimit", globalvariables.PrintReceiptLimit); }
-                try { globalvariables.PrintReceiptLinespacing = Convert.ToInt32(alltxtconfigdict["printreceiptlinespacing"]); } catch { globalvariables.PrintReceiptLinespacing = 0; AddMissingSettings("PrintReceiptLinespacing", globalvariables.PrintReceiptLinespacing); }
+                // A present but non-numeric value also throws here and falls back to 0; only an
+                // absent key is recorded as missing.
+                try { globalvariables.PrintReceiptBuffer = Convert.ToInt32(alltxtconfigdict["printreceiptbuffer"]); } catch (KeyNotFoundException) { globalvariables.PrintReceiptBuffer = 0; AddMissingSettings("PrintReceiptBuffer", globalvariables.PrintReceiptBuffer); } catch { globalvariables.PrintReceiptBuffer = 0; }
+                try { globalvariables.PrintReceiptActual = Convert.ToInt32(alltxtconfigdict["printreceiptactual"]); } catch (KeyNotFoundException) { globalvariables.PrintReceiptActual = 0; AddMissingSettings("PrintReceiptActual", globalvariables.PrintReceiptActual); } catch { globalvariables.PrintReceiptActual = 0; }
+                try { globalvariables.PrintReceiptLimit = Convert.ToInt32(alltxtconfigdict["printreceiptlimit"]); } catch (KeyNotFoundException) { globalvariables.PrintReceiptLimit = 0; AddMissingSettings("PrintReceiptLimit", globalvariables.PrintReceiptLimit); } catch { globalvariables.PrintReceiptLimit = 0; }
+                try { globalvariables.PrintReceiptLinespacing = Convert.ToInt32(alltxtconfigdict["printreceiptlinespacing"]); } catch (KeyNotFoundException) { globalvariables.PrintReceiptLinespacing = 0; AddMissingSettings("PrintReceiptLinespacing", globalvariables.PrintReceiptLinespacing); } catch { globalvariables.PrintReceiptLinespacing = 0; }
                 // Interval falls back to 30 only when the key is missing. A present but
                 // non-numeric value makes TryParse set it to 0.
                 try { Int32.TryParse(alltxtconfigdict["interval"], out interval); globalvariables.Interval = interval; } catch { globalvariables.Interval = interval; AddMissingSettings("Interval", globalvariables.Interval); }

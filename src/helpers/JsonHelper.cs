@@ -40,16 +40,16 @@ namespace AccredGenerator.helpers
             {
 
                 //Update file
-                FileStream writeFilestream = new FileStream(_filePath, FileMode.Create, FileAccess.Write);
-                var updateStreamWriter = new StreamWriter(writeFilestream);
-                // WriteLine leaves a trailing newline after the JSON.
-                updateStreamWriter.WriteLine(sJson);
-                updateStreamWriter.Close();
-                writeFilestream.Close();
+                using (FileStream writeFilestream = new FileStream(_filePath, FileMode.Create, FileAccess.Write))
+                using (var updateStreamWriter = new StreamWriter(writeFilestream))
+                {
+                    // WriteLine leaves a trailing newline after the JSON.
+                    updateStreamWriter.WriteLine(sJson);
+                }
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
