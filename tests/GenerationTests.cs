@@ -123,7 +123,6 @@ namespace AccredGenerator.Tests
             // A drive path without its trailing separator: the year folders sit beside it, ini.txt in it.
             globalvariables.LocalDrivePath = folder.TrimEnd('/');
             string years = globalvariables.LocalDrivePath + DateTime.Today.Year;
-            globalvariables.LastDateGenerated = DateTime.MinValue;
             TestEnvironment.OnUiThread(() =>
             {
                 using (AccredGenerator form = new AccredGenerator())

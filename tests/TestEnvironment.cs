@@ -116,6 +116,8 @@ namespace AccredGenerator.Tests
             File.WriteAllLines(globalvariables.settingspath, settings.Select(x => x.Key + "=" + x.Value));
             File.WriteAllText(globalvariables.configpath, new JArray(Device(1), Device(2)).ToString());
             Assert.True(ConfigGetter.GetConfigDetails());
+            // Generation keeps the last generated date in memory; a started program has none yet.
+            globalvariables.LastDateGenerated = DateTime.MinValue;
             return folder;
         }
 
