@@ -83,7 +83,7 @@ namespace AccredGenerator
                     {"`OTHERS`", "Numeric(11)"},
                     {"`TERMNUM`", "Numeric(3)"},
                 };
-                OleDbHelper.method(path, filename, DBFColDaily, data);
+                OleDbHelper.WriteDbfTable(path, filename, DBFColDaily, data);
             }
             else
             {
@@ -96,7 +96,7 @@ namespace AccredGenerator
                     {"`TENTNAME`", "Character(15)"},
                     {"`TERMNUM`", "Numeric(3)"},
                 };
-                OleDbHelper.method(path, filename, DBFColHourly, data);
+                OleDbHelper.WriteDbfTable(path, filename, DBFColHourly, data);
             }
         }
 
@@ -254,10 +254,10 @@ namespace AccredGenerator
                 }
             };
 
-            foreach(DataGridViewColumn dgv in dgvMainDisplay.Columns)
+            foreach(DataGridViewColumn column in dgvMainDisplay.Columns)
             {
-                dgv.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-               dgv.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+                column.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+               column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             }
 
             dgvMainDisplay.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
@@ -575,7 +575,7 @@ namespace AccredGenerator
             {
                 initialValue.Add("POS" + data.TerminalNo + ": FETCHING");
             });
-            var latestdate = System.String.Join(Environment.NewLine, initialValue);
+            var placeholder = System.String.Join(Environment.NewLine, initialValue);
             foreach (DateTime forDate in EachDay(DateTime.Now, DateTime.Now.AddDays(-30)))
             {
                 // Days before the first sales date are skipped, so the grid shows at most 31 days.
@@ -584,25 +584,25 @@ namespace AccredGenerator
                     continue;
                 }
 
-                var checker = IsCompleteFilesOfTheDay(forDate);
+                var daystatus = IsCompleteFilesOfTheDay(forDate);
 
                 dailydatalist.Add(new dailydata()
                 {
                     Date = forDate,
-                    LastSeries = latestdate,
-                    TotalSales = latestdate,
-                    Status = checker
+                    LastSeries = placeholder,
+                    TotalSales = placeholder,
+                    Status = daystatus
                 });
 
-                if (checker.Key == Status.Unsent)
+                if (daystatus.Key == Status.Unsent)
                 {
                     // A separate object is added with the same values, so later status updates to
                     // the grid list do not change this one.
                     ungenerateddatalist.Add(new dailydata() {
                         Date = forDate,
-                        LastSeries = latestdate,
-                        TotalSales = latestdate,
-                        Status = checker
+                        LastSeries = placeholder,
+                        TotalSales = placeholder,
+                        Status = daystatus
                     });
                 }
             }

@@ -22,15 +22,15 @@ namespace AccredGenerator
             if (!global::AccredGenerator.helpers.Logger.CheckForInternetConnection()) return;
             List<string> totalsaleslist = new List<string>();
             List<string> lastserieslist = new List<string>();
-            foreach (global::AccredGenerator.model.dailydata i in dailydatalist)
+            foreach (global::AccredGenerator.model.dailydata day in dailydatalist)
             {
                 // Lists are recreated per day so one day's lines never carry into the next.
                 totalsaleslist = new List<string>();
                 lastserieslist = new List<string>();
-                foreach (global::AccredGenerator.model.devices j in global::AccredGenerator.model.globalvariables.deviceslist)
+                foreach (global::AccredGenerator.model.devices device in global::AccredGenerator.model.globalvariables.deviceslist)
                 {
                     // getData runs before the try, so an exception it throws is not caught here.
-                    var ii = (JObject)getData(i.Date, j, false);
+                    var response = (JObject)getData(day.Date, device, false);
                     try
                     {
                         switch (global::AccredGenerator.model.globalvariables.MallKey)
@@ -42,21 +42,21 @@ namespace AccredGenerator
                                 // Daily sales is the grand-total difference, e.g. NEWGT 15250.50
                                 // minus OLDGT 12000.00 gives "3,250.50"; N2 follows the current
                                 // culture.
-                                totalsaleslist.Add("POS" + j.TerminalNo + ": " + (Convert.ToDecimal(ii["data"]["NEWGT"])-Convert.ToDecimal(ii["data"]["OLDGT"])).ToString("N2"));
-                                lastserieslist.Add("POS" + j.TerminalNo + ": " + Convert.ToString(ii["data"]["ENDOR"]));
+                                totalsaleslist.Add("POS" + device.TerminalNo + ": " + (Convert.ToDecimal(response["data"]["NEWGT"])-Convert.ToDecimal(response["data"]["OLDGT"])).ToString("N2"));
+                                lastserieslist.Add("POS" + device.TerminalNo + ": " + Convert.ToString(response["data"]["ENDOR"]));
                                 break;
 
                             case global::AccredGenerator.model.MallKeyword.FILINVEST:
                             case global::AccredGenerator.model.MallKeyword.SM:
                                 // Same difference using this mall group's field names.
-                                totalsaleslist.Add("POS" + j.TerminalNo + ": " + (Convert.ToDecimal(ii["data"]["new_grand_total"])-Convert.ToDecimal(ii["data"]["old_grand_total"])).ToString("N2"));
-                                lastserieslist.Add("POS" + j.TerminalNo + ": " + Convert.ToString(ii["data"]["ending_invoice_no"]));
+                                totalsaleslist.Add("POS" + device.TerminalNo + ": " + (Convert.ToDecimal(response["data"]["new_grand_total"])-Convert.ToDecimal(response["data"]["old_grand_total"])).ToString("N2"));
+                                lastserieslist.Add("POS" + device.TerminalNo + ": " + Convert.ToString(response["data"]["ending_invoice_no"]));
                                 break;
 
                             // Mall keys with no mapping show FETCHING for every terminal.
                             default:
-                                totalsaleslist.Add("POS" + j.TerminalNo + ": FETCHING");
-                                lastserieslist.Add("POS" + j.TerminalNo + ": FETCHING");
+                                totalsaleslist.Add("POS" + device.TerminalNo + ": FETCHING");
+                                lastserieslist.Add("POS" + device.TerminalNo + ": FETCHING");
                                 break;
                         }
                     }
@@ -64,12 +64,12 @@ namespace AccredGenerator
                     {
                         // Any missing field or non-numeric value falls back to FETCHING for that
                         // terminal only; other terminals are unaffected.
-                        totalsaleslist.Add("POS" + j.TerminalNo + ": FETCHING");
-                        lastserieslist.Add("POS" + j.TerminalNo + ": FETCHING");
+                        totalsaleslist.Add("POS" + device.TerminalNo + ": FETCHING");
+                        lastserieslist.Add("POS" + device.TerminalNo + ": FETCHING");
                     }
                 }
-                i.TotalSales = string.Join(Environment.NewLine, totalsaleslist);
-                i.LastSeries = string.Join(Environment.NewLine, lastserieslist);
+                day.TotalSales = string.Join(Environment.NewLine, totalsaleslist);
+                day.LastSeries = string.Join(Environment.NewLine, lastserieslist);
             }
         }
     }

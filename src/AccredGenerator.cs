@@ -108,11 +108,11 @@ namespace AccredGenerator
                 // Each line is split at the first '=' only, so values may contain '='. A line with
                 // no '=' makes s[1] throw, and a repeated key makes ToDictionary throw; both land
                 // in the catch below.
-                var temp = File.ReadAllLines(globalvariables.LocalDrivePath + "/" + "ini.txt")
+                var ini = File.ReadAllLines(globalvariables.LocalDrivePath + "/" + "ini.txt")
                 .Select(l => l.Split(new[] { '=' }, 2))
                 .ToDictionary(s => s[0].ToLower().Trim(), s => s[1].Trim());
                 // A value that does not parse throws and lands in the catch below.
-                d = DateTime.Parse(temp["lastdategenerated"]);
+                d = DateTime.Parse(ini["lastdategenerated"]);
                 globalvariables.LastDateGenerated = d;
                 // Catch-up runs only when the stored date is before yesterday. Example: stored
                 // 2nd, today 5th gives a range from the 2nd to the 4th. The stored day itself is

@@ -410,11 +410,11 @@ namespace AccredGenerator.helpers
             {
                 // Every public property of each item's Data is collected and later cast to
                 // details. Any property of another type will throw InvalidCastException.
-                var a = nd.Data;
+                var data = nd.Data;
 
-                foreach (var property in new List<System.Reflection.PropertyInfo>(a.GetType().GetProperties()))
+                foreach (var property in new List<System.Reflection.PropertyInfo>(data.GetType().GetProperties()))
                 {
-                    var value = property.GetValue(a, null);
+                    var value = property.GetValue(data, null);
                     hourlydata_new.Add(value);
                 }
             }

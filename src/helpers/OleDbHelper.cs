@@ -15,7 +15,7 @@ namespace AccredGenerator.helpers
         /// <param name="tableName"></param>
         /// <param name="columnDictionary"></param>
         /// <param name="data"></param>
-        public static void method(string folderPath, string tableName, Dictionary<string, string> columnDictionary, List<string> data)
+        public static void WriteDbfTable(string folderPath, string tableName, Dictionary<string, string> columnDictionary, List<string> data)
         {
             
             // With the dBase IV extended property, Data Source is a folder and each table is a
