@@ -112,48 +112,36 @@ namespace AccredGenerator
             File.WriteAllLines("TEMP\\" + fileName, data.Split('\n'));
             listFileNames.Add(fileName);
 
-            try
+            var datestring = date.ToString("yyyy-MM-dd");
+
+            foreach (var f in listFileNames)
             {
+                string sourcefile = $"TEMP\\"+ f;
 
-                var datestring = date.ToString("yyyy-MM-dd");
+                StreamReader sr = new StreamReader(sourcefile);
+                string s = sr.ReadToEnd();
+                // The file is read back as text and sent as UTF-8, so the upload bytes can
+                // differ from the bytes on disk.
+                byte[] fileContents = Encoding.UTF8.GetBytes(s);
+                sr.Close();
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(uri + f);
 
-                foreach (var f in listFileNames)
+                request.Credentials = new NetworkCredential(globalvariables.FTPUserName, globalvariables.FTPPassword);
+                request.Method = WebRequestMethods.Ftp.UploadFile;
+                request.KeepAlive = true;
+                // Active mode is used, so the server connects back to this machine for the
+                // data channel.
+                request.UsePassive = false;
+                request.ContentLength = fileContents.Length;
+                using (System.IO.Stream requestStream = request.GetRequestStream())
                 {
-                    string sourcefile = $"TEMP\\"+ f;
-
-                    StreamReader sr = new StreamReader(sourcefile);
-                    string s = sr.ReadToEnd();
-                    // The file is read back as text and sent as UTF-8, so the upload bytes can
-                    // differ from the bytes on disk.
-                    byte[] fileContents = Encoding.UTF8.GetBytes(s);
-                    sr.Close();
-                    FtpWebRequest request = (FtpWebRequest)WebRequest.Create(uri + f);
-
-                    request.Credentials = new NetworkCredential(globalvariables.FTPUserName, globalvariables.FTPPassword);
-                    request.Method = WebRequestMethods.Ftp.UploadFile;
-                    request.KeepAlive = true;
-                    // Active mode is used, so the server connects back to this machine for the
-                    // data channel.
-                    request.UsePassive = false;
-                    request.ContentLength = fileContents.Length;
-                    using (System.IO.Stream requestStream = request.GetRequestStream())
-                    {
-                        requestStream.Write(fileContents, 0, fileContents.Length);
-                    }
-                    request.GetResponse();
-                    FtpWebResponse response = (FtpWebResponse)request.GetResponse();
-                    response.Close();
-                    
-                    File.Delete(sourcefile);
+                    requestStream.Write(fileContents, 0, fileContents.Length);
                 }
-            }
-            catch (WebException we)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw;
+                request.GetResponse();
+                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                response.Close();
+                
+                File.Delete(sourcefile);
             }
 
         }
@@ -190,31 +178,23 @@ namespace AccredGenerator
             File.WriteAllLines($"EOD Reports\\{fileName}", data.Split('\n'));
             File.WriteAllLines(tempfilenamepath, data.Split('\n'));
 
-            try
+            IntPtr tokenHandle = new IntPtr(0);
+            WindowsIdentity.GetCurrent();
+
+            //USER LOG IN
+            int ret = LogonUser(usr, "domain", pwrd, 9, 0, ref tokenHandle);
+
+            // LogonUser returns zero on failure; in that case nothing is copied and the file
+            // stays only in TEMP and EOD Reports.
+            if (ret != 0)
             {
-
-                IntPtr tokenHandle = new IntPtr(0);
-                WindowsIdentity.GetCurrent();
-
-                //USER LOG IN
-                int ret = LogonUser(usr, "domain", pwrd, 9, 0, ref tokenHandle);
-
-                // LogonUser returns zero on failure; in that case nothing is copied and the file
-                // stays only in TEMP and EOD Reports.
-                if (ret != 0)
+                using (WindowsIdentity newId = new WindowsIdentity(tokenHandle))
+                using (WindowsImpersonationContext impersonatedUser = newId.Impersonate())
                 {
-                    using (WindowsIdentity newId = new WindowsIdentity(tokenHandle))
-                    using (WindowsImpersonationContext impersonatedUser = newId.Impersonate())
-                    {
-                        // The identity holds its own copy of the token.
-                        CloseHandle(tokenHandle);
-                        File.Copy(tempfilenamepath, destination, true);
-                    }
+                    // The identity holds its own copy of the token.
+                    CloseHandle(tokenHandle);
+                    File.Copy(tempfilenamepath, destination, true);
                 }
-            }
-            catch (Exception e)
-            {
-                throw;
             }
 
         }

@@ -36,20 +36,13 @@ namespace AccredGenerator.helpers
             {
 
             }
-            try
-            {
 
-                //Update file
-                using (FileStream writeFilestream = new FileStream(_filePath, FileMode.Create, FileAccess.Write))
-                using (var updateStreamWriter = new StreamWriter(writeFilestream))
-                {
-                    // WriteLine leaves a trailing newline after the JSON.
-                    updateStreamWriter.WriteLine(sJson);
-                }
-            }
-            catch (Exception ex)
+            //Update file
+            using (FileStream writeFilestream = new FileStream(_filePath, FileMode.Create, FileAccess.Write))
+            using (var updateStreamWriter = new StreamWriter(writeFilestream))
             {
-                throw;
+                // WriteLine leaves a trailing newline after the JSON.
+                updateStreamWriter.WriteLine(sJson);
             }
         }
 
