@@ -33,15 +33,15 @@ namespace AccredGenerator
             switch (globalvariables.MallKey)
             {
                 case MallKeyword.SM:
-                    mysalesformats = String.Join(",", mylist.Select(x => x.ToString()).ToArray());
+                    mysalesformats = String.Join(",", mylist);
                     break;
 
                 case MallKeyword.AYALALAND:
-                    mysalesformats = String.Join("", mylist.Select(x => x.ToString()).ToArray());
+                    mysalesformats = String.Join("", mylist);
                     break;
 
                 case MallKeyword.RLC: case MallKeyword.MEGAWORLD: case MallKeyword.SHANGRILA: case MallKeyword.FILINVEST:
-                    mysalesformats = String.Join("\n", mylist.Select(x => x.ToString()).ToArray());
+                    mysalesformats = String.Join("\n", mylist);
                     break;
 
                 default:
@@ -112,8 +112,6 @@ namespace AccredGenerator
             File.WriteAllLines("TEMP\\" + fileName, data.Split('\n'));
             listFileNames.Add(fileName);
 
-            var datestring = date.ToString("yyyy-MM-dd");
-
             foreach (var f in listFileNames)
             {
                 string sourcefile = $"TEMP\\"+ f;
@@ -148,12 +146,6 @@ namespace AccredGenerator
         public void SendViaNetwork(string data, string fileName, DateTime date)
         {
             string networkName = globalvariables.NetworkAddress;
-            // A UNC path such as \\host\share splits into "", "", "host", "share", so index 2 is
-            // the host name.
-            string[] networkname = Regex.Split(networkName, @"\\{1}");
-            string uri = "\\\\";
-            if (networkname.Length > 2)
-                uri = uri + networkname[2];
             string usr = globalvariables.NetworkUserName;
             string pwrd = globalvariables.NetworkPassword;
             string tempfilenamepath = $"TEMP\\{fileName}";
@@ -179,7 +171,6 @@ namespace AccredGenerator
             File.WriteAllLines(tempfilenamepath, data.Split('\n'));
 
             IntPtr tokenHandle = new IntPtr(0);
-            WindowsIdentity.GetCurrent();
 
             //USER LOG IN
             int ret = LogonUser(usr, "domain", pwrd, 9, 0, ref tokenHandle);
@@ -281,10 +272,10 @@ namespace AccredGenerator
         {
             tsslTime.Text = DateTime.Now.ToLongTimeString();
 
-            if (Logger.CheckForInternetConnection() == true)
+            if (Logger.CheckForInternetConnection())
             {
                 tssStatus.Text = "ONLINE";
-                tssStatus.ForeColor = System.Drawing.Color.Green;
+                tssStatus.ForeColor = Color.Green;
                 
                 // The API data is fetched again only on a change from offline to online, not on
                 // every tick while online.
@@ -296,7 +287,7 @@ namespace AccredGenerator
             else
             {
                 tssStatus.Text = "OFFLINE";
-                tssStatus.ForeColor = System.Drawing.Color.Red;
+                tssStatus.ForeColor = Color.Red;
                 _ConnectionStatus = false;
             }
 
@@ -445,7 +436,7 @@ namespace AccredGenerator
                 // names with ".DBF" appended, so the helper must return them without an extension.
                 string filepath = accessPath + "/" + keyValuePair.Key;
 
-                if (System.IO.File.Exists(filepath))
+                if (File.Exists(filepath))
                 {
                     filestateperterminal.Add(keyValuePair.Key, true);
                     info ??= new FileInfo(filepath);
@@ -555,7 +546,7 @@ namespace AccredGenerator
             {
                 initialValue.Add("POS" + data.TerminalNo + ": FETCHING");
             });
-            var placeholder = System.String.Join(Environment.NewLine, initialValue);
+            var placeholder = string.Join(Environment.NewLine, initialValue);
             foreach (DateTime forDate in EachDay(DateTime.Now, DateTime.Now.AddDays(-30)))
             {
                 // Days before the first sales date are skipped, so the grid shows at most 31 days.

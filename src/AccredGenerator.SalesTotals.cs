@@ -19,26 +19,26 @@ namespace AccredGenerator
         private void GetAPIData()
         {
             // With no connection every entry keeps its previous text; nothing is set to FETCHING.
-            if (!global::AccredGenerator.helpers.Logger.CheckForInternetConnection()) return;
+            if (!Logger.CheckForInternetConnection()) return;
             List<string> totalsaleslist = new List<string>();
             List<string> lastserieslist = new List<string>();
-            foreach (global::AccredGenerator.model.dailydata day in dailydatalist)
+            foreach (dailydata day in dailydatalist)
             {
                 // Lists are recreated per day so one day's lines never carry into the next.
                 totalsaleslist = new List<string>();
                 lastserieslist = new List<string>();
-                foreach (global::AccredGenerator.model.devices device in global::AccredGenerator.model.globalvariables.deviceslist)
+                foreach (devices device in globalvariables.deviceslist)
                 {
                     // getData runs before the try, so an exception it throws is not caught here.
                     var response = (JObject)getData(day.Date, device, false);
                     try
                     {
-                        switch (global::AccredGenerator.model.globalvariables.MallKey)
+                        switch (globalvariables.MallKey)
                         {
-                            case global::AccredGenerator.model.MallKeyword.RLC:
-                            case global::AccredGenerator.model.MallKeyword.AYALALAND:
-                            case global::AccredGenerator.model.MallKeyword.MEGAWORLD:
-                            case global::AccredGenerator.model.MallKeyword.SHANGRILA:
+                            case MallKeyword.RLC:
+                            case MallKeyword.AYALALAND:
+                            case MallKeyword.MEGAWORLD:
+                            case MallKeyword.SHANGRILA:
                                 // Daily sales is the grand-total difference, e.g. NEWGT 15250.50
                                 // minus OLDGT 12000.00 gives "3,250.50"; N2 follows the current
                                 // culture.
@@ -46,8 +46,8 @@ namespace AccredGenerator
                                 lastserieslist.Add("POS" + device.TerminalNo + ": " + Convert.ToString(response["data"]["ENDOR"]));
                                 break;
 
-                            case global::AccredGenerator.model.MallKeyword.FILINVEST:
-                            case global::AccredGenerator.model.MallKeyword.SM:
+                            case MallKeyword.FILINVEST:
+                            case MallKeyword.SM:
                                 // Same difference using this mall group's field names.
                                 totalsaleslist.Add("POS" + device.TerminalNo + ": " + (Convert.ToDecimal(response["data"]["new_grand_total"])-Convert.ToDecimal(response["data"]["old_grand_total"])).ToString("N2"));
                                 lastserieslist.Add("POS" + device.TerminalNo + ": " + Convert.ToString(response["data"]["ending_invoice_no"]));

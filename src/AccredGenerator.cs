@@ -102,7 +102,6 @@ namespace AccredGenerator
         private void AutoGeneratePreviousDays()
         {
             //check latest date on ini.txt
-            DateTime d;
             try
             {
                 // Each line is split at the first '=' only, so values may contain '='. A line with
@@ -112,8 +111,7 @@ namespace AccredGenerator
                 .Select(l => l.Split(new[] { '=' }, 2))
                 .ToDictionary(s => s[0].ToLower().Trim(), s => s[1].Trim());
                 // A value that does not parse throws and lands in the catch below.
-                d = DateTime.Parse(ini["lastdategenerated"]);
-                globalvariables.LastDateGenerated = d;
+                globalvariables.LastDateGenerated = DateTime.Parse(ini["lastdategenerated"]);
                 // Catch-up runs only when the stored date is before yesterday. Example: stored
                 // 2nd, today 5th gives a range from the 2nd to the 4th. The stored day itself is
                 // included in the range again.
@@ -226,10 +224,7 @@ namespace AccredGenerator
             // A range whose start is after its end is ignored without any message.
             if (dtpDate.Value.Date <= dateTimeTo.Value.Date)
             {
-                DateTime dateTimeFrom = dtpDate.Value;
-                DateTime dateTimeTo = this.dateTimeTo.Value;
-                int type = cbGenType.SelectedIndex;
-                GenerateDateRange(dateTimeFrom, dateTimeTo, true, type);
+                GenerateDateRange(dtpDate.Value, dateTimeTo.Value, true, cbGenType.SelectedIndex);
             }
         }
         #endregion

@@ -49,7 +49,7 @@ namespace AccredGenerator
                         appUpdater.Start();
                         // Keeps the loading screen visible for at least a second after the update
                         // call returns.
-                        System.Threading.Thread.Sleep(1000);
+                        Thread.Sleep(1000);
                     }
                 };
                 loadForm.ShowDialog();

@@ -83,7 +83,7 @@ namespace AccredGenerator
                     {
                         // Any failure from the check or update ends up as a message box, so
                         // nothing escapes the worker.
-                        MessageBox.Show(ex.Message.ToString());
+                        MessageBox.Show(ex.Message);
                     }
                 }
             };

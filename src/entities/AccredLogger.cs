@@ -1,4 +1,5 @@
 using AccredGenerator.helpers;
+using AccredGenerator.model;
 
 namespace AccredGenerator.entities
 {
@@ -28,7 +29,7 @@ namespace AccredGenerator.entities
         /// </summary>
         private AccredLogger() : base(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\" +
             System.Windows.Forms.Application.ProductName + @"\",
-            global::AccredGenerator.model.globalvariables.MallKey + "_" + global::AccredGenerator.model.globalvariables.MallCode + "_")
+            globalvariables.MallKey + "_" + globalvariables.MallCode + "_")
         {
             AppendDateToFileName = true;
             ShowDateTime = true;

@@ -174,7 +174,7 @@ namespace AccredGenerator.helpers
             var totaldiscount = sales.totaldiscount - scpwd - sales.promotiondiscount;
             // The transaction count excludes cancelled transactions, e.g. 50 transactions with 3
             // cancelled gives 47.
-            var transactionCount = (decimal) (sales.nooftrans - sales.cancelcount);
+            var transactionCount = sales.nooftrans - sales.cancelcount;
 
             switch (type)
             {
@@ -412,7 +412,7 @@ namespace AccredGenerator.helpers
                 // details. Any property of another type will throw InvalidCastException.
                 var data = nd.Data;
 
-                foreach (var property in new List<System.Reflection.PropertyInfo>(data.GetType().GetProperties()))
+                foreach (var property in data.GetType().GetProperties())
                 {
                     var value = property.GetValue(data, null);
                     hourlydata_new.Add(value);
@@ -523,15 +523,15 @@ namespace AccredGenerator.helpers
                     break;
                 case MallKeyword.MEGAWORLD:
                     if(type != Type.Discount)
-                        result = (type == Type.Daily ? "S" : "H") + (globalvariables.TenantNoAcctNo.Length > 3 ? globalvariables.TenantNoAcctNo.Substring(0, 4) : globalvariables.TenantNoAcctNo) + (termNo.Length == 1 ? "0" + termNo : termNo) + (1).ToString() + "." + GetDateExtension(date);
+                        result = (type == Type.Daily ? "S" : "H") + (globalvariables.TenantNoAcctNo.Length > 3 ? globalvariables.TenantNoAcctNo.Substring(0, 4) : globalvariables.TenantNoAcctNo) + (termNo.Length == 1 ? "0" + termNo : termNo) + "1." + GetDateExtension(date);
                     else
-                        result = "D" + (globalvariables.TenantNoAcctNo.Length > 3 ? globalvariables.TenantNoAcctNo.Substring(0, 4) : globalvariables.TenantNoAcctNo) + (termNo.Length == 1 ? "0" + termNo : termNo) + (1).ToString() + "." + GetDateExtension(date);
+                        result = "D" + (globalvariables.TenantNoAcctNo.Length > 3 ? globalvariables.TenantNoAcctNo.Substring(0, 4) : globalvariables.TenantNoAcctNo) + (termNo.Length == 1 ? "0" + termNo : termNo) + "1." + GetDateExtension(date);
                     break;
                 case MallKeyword.SHANGRILA: result = date.ToString("MMddyyyy") + ".txt"; break;
                 case MallKeyword.FILINVEST:
                     // FILINVEST names use the tenant name, not the tenant number, cut to 4
                     // characters.
-                    result = (type == Type.Daily ? "S" : "H") + (globalvariables.TenantName.Length > 4 ? globalvariables.TenantName.Substring(0, 4) : globalvariables.TenantName) + (termNo.Length == 1 ? "0" + termNo : termNo) + (1).ToString() + "." + GetDateExtension(date);
+                    result = (type == Type.Daily ? "S" : "H") + (globalvariables.TenantName.Length > 4 ? globalvariables.TenantName.Substring(0, 4) : globalvariables.TenantName) + (termNo.Length == 1 ? "0" + termNo : termNo) + "1." + GetDateExtension(date);
                     break;
                 default: result = "none"; break;
             }

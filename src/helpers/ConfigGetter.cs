@@ -100,13 +100,13 @@ namespace AccredGenerator.helpers
                     // The fallback lives under roaming AppData with forward slashes, e.g.
                     // ".../AppData/Roaming/<ProductName>/<MallKey>/". It ends in "/" so file names
                     // can be appended directly.
-                    globalvariables.LocalDrivePath = @Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).Replace(@"\", @"/") +"/"+ Application.ProductName + "/" + globalvariables.MallKey + "/";
+                    globalvariables.LocalDrivePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).Replace(@"\", @"/") +"/"+ Application.ProductName + "/" + globalvariables.MallKey + "/";
                     System.IO.Directory.CreateDirectory(globalvariables.LocalDrivePath);
                     MessageHelper.WriteAllLinesBetter(globalvariables.LocalDrivePath + "iniuser.txt", new string[] { "All Rights Reserved 2019 @ Example Vendor Co" });
                     System.Windows.Forms.MessageBox.Show("Application generation path change to: \n " + globalvariables.LocalDrivePath);
                     // Only a missing key is written back. A configured path that fails keeps its
                     // line and falls back again on every run.
-                    if (ex.Message.ToString() == "Key no found!") { AddMissingSettings("LocalDrivePath", globalvariables.LocalDrivePath); }
+                    if (ex.Message == "Key no found!") { AddMissingSettings("LocalDrivePath", globalvariables.LocalDrivePath); }
                 }
 
                 try { globalvariables.FTPAddress = alltxtconfigdict["ftpaddress"]; } catch { globalvariables.FTPAddress = ""; AddMissingSettings("FTPAddress", globalvariables.FTPAddress); }
@@ -138,7 +138,6 @@ namespace AccredGenerator.helpers
                 DateTime firstsalesdata;
                 try
                 {
-                    firstsalesdata = new DateTime();
                     // An unparsable date leaves DateTime.MinValue. Only a missing key gives
                     // today's date, written back as yyyy-MM-dd.
                     DateTime.TryParse(alltxtconfigdict["firstsalesdata"], out firstsalesdata);
@@ -147,7 +146,7 @@ namespace AccredGenerator.helpers
                 catch { globalvariables.FirstSalesData = DateTime.Now; AddMissingSettings("FirstSalesData",globalvariables.FirstSalesData.ToString("yyyy-MM-dd")); }
 
                 #endregion
-                #region udpater
+                #region Updater
                 try { globalvariables.UpdaterClientID = alltxtconfigdict["updaterclientid"]; } catch { globalvariables.UpdaterClientID = "YOUR_UPDATER_CLIENT_ID"; AddMissingSettings("UpdaterClientID", globalvariables.UpdaterClientID); }
 
                 try { globalvariables.UpdaterURL = alltxtconfigdict["updaterurl"]; } catch { globalvariables.UpdaterURL = "apps.updater.example"; AddMissingSettings("UpdaterURL", globalvariables.UpdaterURL); }
@@ -156,7 +155,7 @@ namespace AccredGenerator.helpers
 
                 // Only the exact text "1" enables startup update. A missing key defaults to
                 // enabled and is written back as "1".
-                try { globalvariables.StartupUpdate = alltxtconfigdict["startupupdate"].ToString() == "1"; } catch { globalvariables.StartupUpdate = true; AddMissingSettings("StartupUpdate", "1"); }
+                try { globalvariables.StartupUpdate = alltxtconfigdict["startupupdate"] == "1"; } catch { globalvariables.StartupUpdate = true; AddMissingSettings("StartupUpdate", "1"); }
                 #endregion
                 // A missing device file yields null here. Malformed JSON throws and the method
                 // returns false.
@@ -215,8 +214,7 @@ namespace AccredGenerator.helpers
 
                 foreach (KeyValuePair<string, string> pair in missingsettings)
                 {
-                    var s = pair.Value.ToString();
-                    existinglineslist.Add(pair.Key.ToString() + "=" + s);
+                    existinglineslist.Add(pair.Key + "=" + pair.Value);
                 }
 
                 // Save changes to a text file

@@ -14,9 +14,7 @@ namespace AccredGenerator.helpers
         /// <param name="_filePath"></param>
         public static void WriteJsonFile(Object _object, string _filePath)
         {
-            Formatting formatting = Formatting.Indented;
-
-            var sJson = JsonConvert.SerializeObject(_object, formatting);
+            var sJson = JsonConvert.SerializeObject(_object, Formatting.Indented);
             try
             {
                 if (!Directory.Exists(Path.GetDirectoryName(_filePath)))

@@ -142,8 +142,6 @@ namespace AccredGenerator.model
             tenantname = "";
             rawgross = 0.00m;
             others = 0;
-            rawgross = 0.00m;
-            others = 0;
             cancelcount = 0;
             discountamount = 0.00m;
             discountedcount = 0;
